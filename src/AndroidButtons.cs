@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum AndroidButton { ShotStandart, ShotFast, ShotLob, ShotHard, Pause };
 
 /// <summary>
 /// The on-screen joystick and shot buttons. Other code reads them through the indexer and the

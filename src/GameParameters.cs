@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum GameMode { Single, Tournament, Training, WarmUp };
+
 public static class GameParameters {
 
   public static PlayerType GameWinner;
