@@ -175,7 +175,7 @@ public class Ball : MonoBehaviour
 						if (Helpful.RandFrom(2))
 						{
 							speedLevel = 1;
-							rect.y = 6.4f;
+							rect.y = -9.6f;
 							rect.height = 3.2f;
 						}
 					}

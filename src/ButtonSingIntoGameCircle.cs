@@ -6,14 +6,13 @@ using UnityEngine;
 public class ButtonSingIntoGameCircle : ButtonBase {
 	public GUISkin guiskin;
 	private bool showWarningWindow = false;
-	/// <summary>
-	/// This is empty, so mouse clicks do nothing here and only touches open the overlay.
-	/// </summary>
 	void OnMouseUp() {
+		SignIn();
 	}
 	
 	/// <summary>
-	/// The GameCircle overlay opens on touch end without checking readiness or sign-in.
+	/// Touch input for Android, while OnMouseUp covers mouse clicks. Each touch that ends over the
+	/// texture calls SignIn once.
 	/// </summary>
 	protected override void Update () {
 		//this for Android
@@ -21,10 +20,25 @@ public class ButtonSingIntoGameCircle : ButtonBase {
 		{
 			if((this.guiTexture.HitTest(tc.position))&&(tc.phase == TouchPhase.Ended))
 			{
-			   AGSClient.ShowGameCircleOverlay();
+			   SignIn();
 			}
 		}
 		base.Update();
+	}
+	
+	/// <summary>
+	/// If the service is not ready yet, a warning window is shown instead of the overlay.
+	/// </summary>
+	void SignIn()
+	{
+		if(AGSClient.IsServiceReady())
+		{
+			AGSClient.ShowGameCircleOverlay();
+		}
+		else
+		{
+			showWarningWindow = true;
+		}
 	}
 
 	private void OnGUI() {

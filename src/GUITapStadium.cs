@@ -75,7 +75,7 @@ public class GUITapStadium : MonoBehaviour {
             else if (stadiumPlayer == 3) tex = stadiumLock4Texture;
         }
         else {
-            if (stadiumPlayer == 0) tex = stadiumLock1Texture;
+            if (stadiumPlayer == 0) tex = stadium1Texture;
             else if (stadiumPlayer == 1) tex = stadium2Texture;
             else if (stadiumPlayer == 2) tex = stadium3Texture;
             else if (stadiumPlayer == 3) tex = stadium4Texture;

@@ -108,12 +108,12 @@ public static class Host
 		return button == null ? (Vector2?)null : button.rect.center;
 	}
 
-	/// <summary>A click in the next frame at pixels from the top left.</summary>
+	/// <summary>A click in the next frame at pixels from the top left, and a frame to redraw.</summary>
 	private static void Click(Vector2? point)
 	{
 		if (point == null) return;
 		Runtime.Click = point;
-		Frames(1);
+		Frames(2);
 	}
 
 	/// <summary>The mouse goes down on the object in one frame and up in the next: on its texture,

@@ -86,7 +86,7 @@ namespace UnityEngine
 			if (s == null) return false;
 			if (s.playing) return true;
 			foreach (AnimationState o in states.Values)
-				if (o.layer == s.layer) Halt(o);
+				if (o != s && o.layer == s.layer) Halt(o);
 			s.playing = true;
 			return true;
 		}

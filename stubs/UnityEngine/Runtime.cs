@@ -74,6 +74,7 @@ namespace UnityEngine
 			Scene.Clear();
 			Coroutines.Clear();
 			Invokes.Clear();
+			Drawn.Clear();
 			LoadedLevel = name;
 			compose();
 			foreach (MonoBehaviour b in Scripts()) Awake(b);
