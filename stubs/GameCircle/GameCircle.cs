@@ -43,11 +43,6 @@ public static class AGSLeaderboardsClient
 	/// <summary>Keeps the score under its leaderboard id and reports success.</summary>
 	public static void SubmitScore(string leaderboardId, long score)
 	{
-		if (!AGSPlayerClient.signedIn)
-		{
-			if (SubmitScoreFailedEvent != null) SubmitScoreFailedEvent(leaderboardId, "not signed in");
-			return;
-		}
 		Scores[leaderboardId] = score;
 		Console.WriteLine("game services: score " + score + " submitted to leaderboard " + leaderboardId);
 		if (SubmitScoreSucceededEvent != null) SubmitScoreSucceededEvent(leaderboardId);

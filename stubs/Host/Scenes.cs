@@ -171,6 +171,10 @@ public static class Scenes
 
 	private static void PlayGame()
 	{
+		// The tips start before the match, which shows the first tip from its own Start.
+		Picture("MessageBox", 0.5f, 0.55f, 0.5f, 0.5f, false).gameObject.AddComponent<MessageBox>();
+		Add<GUIText>("MessageBoxText").enabled = false;
+		Picture("ButtonOk", 0.5f, 0.35f, 0.15f, 0.1f, false).gameObject.AddComponent<ButtonOk>();
 		Match match = Add<Match>("Match");
 		match.playerPrefabs = Array.ConvertAll(PlayerNames, PlayerPrefab);
 		Ball ball = Add<Ball>("Ball");
@@ -185,9 +189,6 @@ public static class Scenes
 		Add<GUIText>("ScoreText");
 		Add<GUIText>("ScoreTextHD");
 		Picture("ScoreBoard", 0.12f, 0.88f, 0.22f, 0.2f);
-		Picture("MessageBox", 0.5f, 0.55f, 0.5f, 0.5f, false).gameObject.AddComponent<MessageBox>();
-		Add<GUIText>("MessageBoxText").enabled = false;
-		Picture("ButtonOk", 0.5f, 0.35f, 0.15f, 0.1f, false).gameObject.AddComponent<ButtonOk>();
 		Add<AudioSource>("Applause");
 		match.PauseBackground = Picture("PauseBackground", 0.5f, 0.5f, 1, 1, false);
 		match.PauseBackToGame = Picture("PauseButtonBackToGame", 0.5f, 0.6f, 0.25f, 0.1f, false);
