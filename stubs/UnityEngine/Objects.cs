@@ -188,8 +188,9 @@ namespace UnityEngine
 				methods[key] = m;
 			}
 			if (m == null) return false;
+			// As in the engine, a script's exception is logged and the frame goes on.
 			try { m.Invoke(this, args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			catch (TargetInvocationException e) { Console.WriteLine("Exception in " + GetType().Name + "." + method + ": " + e.InnerException); }
 			return true;
 		}
 
