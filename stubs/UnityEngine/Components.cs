@@ -180,8 +180,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 	}
 
 	/// <summary>A pinhole camera at its transform, looking along +z when unrotated.</summary>
@@ -218,7 +216,7 @@ namespace UnityEngine
 				if (c.Enter(ray.origin, ray.direction, float.PositiveInfinity, out t, out axis) && t < best)
 				{
 					best = t;
-					hitInfo = new RaycastHit { collider = c, distance = t, point = ray.origin + ray.direction * t };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return hitInfo.collider != null;

@@ -28,7 +28,7 @@ namespace UnityEngine
 		/// <summary>A copy of a prefab object and of its components, placed in the scene.</summary>
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
+			GameObject source = (GameObject)original;
 			GameObject copy = new GameObject(source.name + "(Clone)", false);
 			foreach (Component c in source.components)
 				if (!(c is Transform))
@@ -39,23 +39,18 @@ namespace UnityEngine
 			Runtime.Scene.Add(copy);
 			foreach (MonoBehaviour b in copy.components.OfType<MonoBehaviour>())
 				Runtime.Awake(b);
-			return original is Component ? (Object)copy.components.First(c => c.GetType() == original.GetType()) : copy;
+			return copy;
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object copy = Instantiate(original);
-			GameObject g = copy is Component ? ((Component)copy).gameObject : (GameObject)copy;
-			g.transform.position = position;
-			g.transform.rotation = rotation;
+			GameObject copy = (GameObject)Instantiate(original);
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			return copy;
 		}
 
-		public static void Destroy(Object obj)
-		{
-			GameObject g = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
-			if (g != null) Runtime.Scene.Remove(g);
-		}
+		public static void Destroy(Object obj) { Runtime.Scene.Remove((GameObject)obj); }
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 	}
@@ -117,13 +112,7 @@ namespace UnityEngine
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Animation animation { get { return gameObject.animation; } }
 
-		public override string name
-		{
-			get { return gameObject == null ? GetType().Name : gameObject.name; }
-			set { gameObject.name = value; }
-		}
-
-		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
+		public override string name { get { return gameObject == null ? GetType().Name : gameObject.name; } }
 
 		internal virtual Component Clone() { return (Component)MemberwiseClone(); }
 	}
@@ -202,9 +191,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -212,7 +199,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A running coroutine: it waits on game time, on a WWW answer, or for the next frame.</summary>
-	public class Coroutine : YieldInstruction
+	public class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		private readonly IEnumerator routine;

@@ -170,17 +170,16 @@ namespace UnityEngine
 		public override string ToString() { return kind + " " + rect + " \"" + text + "\""; }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, Android }
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
+	public enum ScreenOrientation { LandscapeLeft, LandscapeRight, Landscape = LandscapeLeft }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public struct Touch
 	{
-		public int fingerId;
 		/// <summary>In pixels from the bottom left.</summary>
 		public Vector2 position;
 		public TouchPhase phase;
