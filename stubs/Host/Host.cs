@@ -42,7 +42,8 @@ public static class Host
 			case "tap":
 				GameObject target = GameObject.Find(rest);
 				if (target == null || target.guiTexture == null) { Console.WriteLine("no texture named " + rest); return; }
-				Touch(target.guiTexture.GetScreenRect().center, target.guiTexture.GetScreenRect().center);
+				Vector2 centre = target.guiTexture.GetScreenRect().center;
+				Touch(centre, centre);
 				break;
 			case "touch":
 				Vector2 point = new Vector2(Number(w[1]), Number(w[2]));

@@ -99,8 +99,9 @@ public static class Scenes
 
 	private static void MainMenu()
 	{
-		Button<ButtonSingle>("ButtonSingle", 0.5f, 0.8f).gameObject.AddComponent<ButtonTexture>().standard = Tex("ButtonSingle");
-		GameObject.Find("ButtonSingle").GetComponent<ButtonTexture>().hover = Tex("ButtonSingleHover");
+		ButtonTexture texture = Button<ButtonSingle>("ButtonSingle", 0.5f, 0.8f).gameObject.AddComponent<ButtonTexture>();
+		texture.standard = Tex("ButtonSingle");
+		texture.hover = Tex("ButtonSingleHover");
 		Button<ButtonTournament>("ButtonTournament", 0.5f, 0.65f).customSkin = Skin("customSkin");
 		Button<ButtonWarmUp>("ButtonWarmUp", 0.5f, 0.5f).customSkin = Skin("customSkin");
 		Button<ButtonGoWebPage>("ButtonGoWebPage", 0.5f, 0.35f);
