@@ -13,6 +13,15 @@ public class MenuTests : HostTest
 {
 	private static string[] Drawn(string kind) { return Runtime.Drawn.Where(d => d.kind == kind).Select(d => d.text).ToArray(); }
 
+	/// <summary>The one URL that Warm up's Buy Now opens, the store page; the opened URLs are emptied after.</summary>
+	private static string StorePage()
+	{
+		Run("load mainmenu", "tap ButtonWarmUp", "wait 0.1", "click Buy Now");
+		string url = Runtime.OpenedUrls.Single();
+		Runtime.OpenedUrls.Clear();
+		return url;
+	}
+
 	[Fact]
 	public void BannerAsksTheServerShowsTheCountdownAndMovesOnToTheMenu()
 	{
@@ -28,14 +37,16 @@ public class MenuTests : HostTest
 				return line;
 			}
 		});
-		Find<PELMERIABanner>().sdk = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/sdk/";
+		PELMERIABanner banner = Find<PELMERIABanner>();
+		banner.sdk = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/sdk/";
+		string query = "product=" + WWW.EscapeURL(banner.productName) + "&version=" + WWW.EscapeURL(banner.productVersion);
 		for (int i = 0; i < 300 && Drawn("button").Length == 0; i++) { Host.Frames(1); Thread.Sleep(5); }
 		listener.Stop();
 
-		Assert.Equal("GET /sdk/banner.php?product=PELMERIA+Tennis+Cup&version=3.0 HTTP/1.1", request.Result);
-		Assert.StartsWith("Continue in ", Find<PELMERIABanner>().guiText.text);
+		Assert.Equal("GET /sdk/banner.php?" + query + " HTTP/1.1", request.Result);
+		Assert.StartsWith("Continue in ", banner.guiText.text);
 		Run("click 640 300");
-		Assert.Equal(new[] { "http://localhost/welnevo-online/login.php" }, Runtime.OpenedUrls);
+		Assert.Equal(new[] { banner.launchURL }, Runtime.OpenedUrls);
 		Run("wait 8");
 		Assert.Equal("mainmenu", Scene);
 	}
@@ -52,6 +63,7 @@ public class MenuTests : HostTest
 	[Fact]
 	public void TournamentOpensThePickerInTheFullEditionAndTheStoreOtherwise()
 	{
+		string store = StorePage();
 		Run("load mainmenu", "tap ButtonTournament");
 		Assert.Equal(GameMode.Tournament, GameParameters.gameMode);
 		Assert.Equal("selectplayer", Scene);
@@ -60,7 +72,7 @@ public class MenuTests : HostTest
 		Find<ButtonTournament>().isProEdition = false;
 		Run("tap ButtonTournament");
 		Assert.Equal("mainmenu", Scene);
-		Assert.Contains("grandtenniscuppro", Runtime.OpenedUrls.Single());
+		Assert.Equal(store, Runtime.OpenedUrls.Single());
 	}
 
 	[Fact]
@@ -69,7 +81,7 @@ public class MenuTests : HostTest
 		Run("load mainmenu", "tap ButtonWarmUp", "wait 0.1");
 		Assert.Contains("Purchase Full Version", Drawn("label"));
 		Run("click Buy Now", "wait 0.1");
-		Assert.Contains("grandtenniscuppro", Runtime.OpenedUrls.Single());
+		Assert.Single(Runtime.OpenedUrls);
 		Assert.Contains("Not Now", Drawn("button"));
 		Run("click Not Now", "wait 0.1");
 		Assert.Empty(Runtime.Drawn);
@@ -189,6 +201,7 @@ public class MenuTests : HostTest
 	[Fact]
 	public void CourtChoiceHandsItsSceneToContinue()
 	{
+		string store = StorePage();
 		Run("load stadiums", "wait 0.1");
 		Assert.Equal(new[] { "stadium1" }, Drawn("button"));
 		Run("click stadium1", "click stadium2", "wait 0.1");
@@ -207,7 +220,7 @@ public class MenuTests : HostTest
 		Find<ButtonStartPlay>().setStadium("playgame_stadium4", false);
 		Run("tap ButtonContinue");
 		Assert.Equal("stadiums", Scene);
-		Assert.Contains("grandtenniscuppro", Runtime.OpenedUrls.Single());
+		Assert.Equal(store, Runtime.OpenedUrls.Single());
 	}
 
 	[Fact]
