@@ -89,10 +89,10 @@ public class AndroidButtons : MonoBehaviour {
 		if(moving) {
 			
 			//была oin кнопка - осталась, не была - могла появиться.
-			if(Input.touches[lasttouchindex].phase == TouchPhase.Ended)
+			if(Input.touches[lasttouchindex].phase == TouchPhase.Ended || Input.touches[lasttouchindex].phase == TouchPhase.Canceled)
 			{
-				// When the tracked finger lifts, the knob snaps back to the background centre and
-				// the axes read zero.
+				// When the tracked finger lifts or is cancelled, the knob snaps back to the background
+				// centre and the axes read zero.
 				moving = false;
 				axisinfo = Vector2.zero;
 				
@@ -115,12 +115,12 @@ public class AndroidButtons : MonoBehaviour {
 				// The small z offset keeps the knob drawn in front of the background.
 				MovementCenter.transform.Translate(0, 0, +0.1f);
 				
-				// Shifts the index as touches before it end or begin, so it keeps pointing at the
-				// same finger.
+				// Shifts the index as touches before it end, are cancelled or begin, so it keeps
+				// pointing at the same finger.
 				for(int i=0; i<Input.touchCount; i++)
 				 {
 					Touch t = Input.touches[i];
-					if(t.phase == TouchPhase.Ended && i<lasttouchindex) lasttouchindex--;
+					if((t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) && i<lasttouchindex) lasttouchindex--;
 					if(t.phase == TouchPhase.Began && i<lasttouchindex) lasttouchindex++;
 				}
 			}

@@ -50,7 +50,9 @@ public class LeaderBoardCalc : MonoBehaviour {
 	        if (AGSPlayerClient.IsSignedIn())
 	        {
 		        //This are events handdlers
+		        AGSLeaderboardsClient.SubmitScoreSucceededEvent -= submitScoreSucceeded;
 		        AGSLeaderboardsClient.SubmitScoreSucceededEvent += submitScoreSucceeded;
+	            AGSLeaderboardsClient.SubmitScoreFailedEvent -= submitScoreFailed;
 	            AGSLeaderboardsClient.SubmitScoreFailedEvent += submitScoreFailed;
 	            
 		        // Submits the total XP, not the gain since the last call, to leaderboard "1".
@@ -67,6 +69,11 @@ public class LeaderBoardCalc : MonoBehaviour {
 	    
 	    // The XP window is hidden 3 seconds later on every path.
 	    StartCoroutine(HideXPAcomplishWindow(3f));
+	}
+	
+	void OnDestroy () {
+		AGSLeaderboardsClient.SubmitScoreSucceededEvent -= submitScoreSucceeded;
+		AGSLeaderboardsClient.SubmitScoreFailedEvent -= submitScoreFailed;
 	}
 	
 	void submitScoreSucceeded(string leaderboardId){

@@ -62,8 +62,9 @@ public class PELMERIABanner : MonoBehaviour {
 		//once the banner is loaded, assign the texture to the image of the constructed button
 		bannerImage = wwwResponse.texture;
 		
-		// The banner button is only drawn once the request has finished and bannerReady is set.
-		if((wwwResponse.isDone))
+		// The banner button is only drawn once the request has finished without an error and
+		// bannerReady is set.
+		if(wwwResponse.isDone && string.IsNullOrEmpty(wwwResponse.error))
 		{
 			bannerReady = true;
 			//once the banner is loaded, assign the texture to the image of the constructed button

@@ -27,7 +27,7 @@ public class Pause : MonoBehaviour
 
 		this.guiTexture.transform.localScale /= scale;
 		guiTexture.color = defColor;
-		pauseClicked = true;
+		pauseClicked = guiTexture.HitTest(Input.mousePosition);
 	}
 
 	/// <summary>

@@ -196,8 +196,9 @@ public class Player : MonoBehaviour
 
 	/// <summary>
 	/// Scales difficulty. Example with factor 0.5: reach halves, speed becomes 0.75 of itself, and
-	/// BrainHitOpponentFactor 5 drops by min(3, 5) = 3 to 2; it never falls below 2. With factor 1
-	/// it is unchanged.
+	/// BrainHitOpponentFactor 5 rises by 5 to 10. With factor 1.5 it drops by min(3, 5) = 3 to 2;
+	/// it never falls below 2. A lower BrainHitOpponentFactor makes the opponent return and aim more
+	/// often. With factor 1 all are unchanged.
 	/// </summary>
 	public void MultiplyPlayerParameters(float factor)
 	{
@@ -249,8 +250,8 @@ public class Player : MonoBehaviour
 		}
 		if (horizontal == 0 && vertical != 0)
 		{
-			if (angle < 0) angle += GoRotateSpeedMinStep;
-			if (angle > 0) angle -= GoRotateSpeedMinStep;
+			if (angle < 0) angle = Mathf.Min(angle + GoRotateSpeedMinStep, 0);
+			if (angle > 0) angle = Mathf.Max(angle - GoRotateSpeedMinStep, 0);
 		}
 		if (angle > GoMaxAngle) angle = GoMaxAngle;
 		if (angle < -GoMaxAngle) angle = -GoMaxAngle;

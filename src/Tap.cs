@@ -149,6 +149,20 @@ public class Tap : MonoBehaviour {
 				if (Physics.Raycast(touchRay, out touchHit))
 				{
 					Debug.Log(touchHit.collider.name);
+					if (touchHit.collider.name=="TapPlayer")
+					{
+						indexPlayer++;
+						if (indexPlayer>6)
+							indexPlayer=1;
+						ChangePlayer();
+					}
+					if (touchHit.collider.name=="TapOpponent")
+					{
+						indexOpponent++;
+						if (indexOpponent>6)
+							indexOpponent=1;
+						ChangeOpponent();
+					}
 				}
 			}
 		}
@@ -156,7 +170,7 @@ public class Tap : MonoBehaviour {
 	
 	public void PressAction()
 	{
-		GameParameters.userIndex=indexPlayer;
+		GameParameters.userIndex=indexPlayer-1;
 		if (GameParameters.gameMode==GameMode.Tournament)
 		{
 			// Fills oppIndex with the five other indices in order; with userIndex 3 it becomes 0,
@@ -177,7 +191,9 @@ public class Tap : MonoBehaviour {
 		}
 		else
 		{
-			GameParameters.opponentIndex=indexOpponent;
+			// The opponent order 1 to 6 is boy1, boy2, boy3, girl1, girl2, girl3; this gives the
+			// character's 0-based place in the player order (1 -> 1, 4 -> 0).
+			GameParameters.opponentIndex=(indexOpponent*2-1)%7;
             if (GameParameters.gameMode == GameMode.WarmUp) Application.LoadLevel("playgame");
             else Application.LoadLevel("matchstartinfo");
 		}

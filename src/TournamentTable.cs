@@ -46,14 +46,14 @@ public class TournamentTable : MonoBehaviour {
 			{
 				string scene="playgame";
 				
-				int stadiumN=UnityEngine.Random.Range(0,6);
+				int stadiumN=UnityEngine.Random.Range(0,8);
 				if (stadiumN==0 || stadiumN==1)
 					scene="playgame";
 				else if (stadiumN==2 || stadiumN==3)
 					scene="playgame_stadium2";
-				else if (stadiumN==3 || stadiumN==4)
+				else if (stadiumN==4 || stadiumN==5)
 					scene="playgame_stadium3";	
-				else if (stadiumN==5 || stadiumN==6)
+				else if (stadiumN==6 || stadiumN==7)
 					scene="playgame_stadium4";	
 				
 				Application.LoadLevel(scene);

@@ -191,5 +191,18 @@ public class MatchTests : HostTest
 		Assert.Equal(0, buttons.AxisVertical);
 		Assert.Equal(buttons.MovementBackground.transform.position.x, buttons.MovementCenter.transform.position.x);
 		Assert.Equal(buttons.MovementBackground.transform.position.y, buttons.MovementCenter.transform.position.y);
+
+		// A cancelled finger lets go as a lifted one does, and one before the steering finger
+		// shifts its index.
+		Hold(centre, TouchPhase.Began);
+		Hold(centre + new Vector2(0, 0.05f * Screen.height), TouchPhase.Canceled);
+		Assert.Equal(0, buttons.AxisVertical);
+		Assert.Equal(buttons.MovementBackground.transform.position.y, buttons.MovementCenter.transform.position.y);
+		Runtime.Touches = new[] { new UnityEngine.Touch { position = shot, phase = TouchPhase.Began }, new UnityEngine.Touch { position = centre, phase = TouchPhase.Began } };
+		Host.Frames(1);
+		Runtime.Touches = new[] { new UnityEngine.Touch { position = shot, phase = TouchPhase.Canceled }, new UnityEngine.Touch { position = centre, phase = TouchPhase.Stationary } };
+		Host.Frames(1);
+		Hold(centre + new Vector2(0.05f * Screen.width, 0), TouchPhase.Moved);
+		Assert.Equal(0.05f / radius, buttons.AxisHorizontal, 4);
 	}
 }

@@ -178,7 +178,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void TheThreeDPickerChangesCharactersByMouseAndOnlyLogsTouches()
+	public void TheThreeDPickerChangesCharactersByMouseAndTouchAndHandsOnTheOnesShown()
 	{
 		Start(true);
 		Run("load selectplayer", "wait 0.1");
@@ -189,13 +189,19 @@ public class MenuTests : HostTest
 
 		Start(false);
 		Run("load selectplayer", "wait 0.1");
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { Run("touch 490 400"); }
-		finally { Console.SetOut(console); }
-		Assert.Contains("Debug.Log: TapPlayer", log.ToString());
-		Assert.Equal(new[] { "girl1(Clone)" }, Standing("SpawnPointPlayer"));
+		for (int i = 0; i < 5; i++) Run("touch 490 400");
+		Run("touch 790 400");
+		Assert.Equal(new[] { "boy3(Clone)" }, Standing("SpawnPointPlayer"));
+		Assert.Equal(new[] { "girl2(Clone)" }, Standing("SpawnPointOpponent"));
+		Find<Tap>().PressAction();
+		Assert.Equal("boy3", Scenes.PlayerNames[GameParameters.userIndex]);
+		Assert.Equal("girl2", Scenes.PlayerNames[GameParameters.opponentIndex]);
+
+		GameParameters.gameMode = GameMode.Tournament;
+		Find<Tap>().PressAction();
+		Assert.Equal(new[] { 0, 1, 2, 3, 4 }, GameParameters.oppIndex.OrderBy(i => i));
+		Host.Frames(1);
+		Assert.Equal("tournamenttable", Scene);
 	}
 
 	[Fact]

@@ -62,7 +62,8 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 		}
 
-		/// <summary>Makes the named scene current: its objects are composed, then awoken.</summary>
+		/// <summary>Makes the named scene current: the old one's scripts are told that they are
+		/// destroyed, its objects are composed, then awoken.</summary>
 		public static void Load(string name)
 		{
 			Action compose = Compositions(name);
@@ -71,6 +72,7 @@ namespace UnityEngine
 				Console.WriteLine("unknown scene " + name + "; " + LoadedLevel + " stays");
 				return;
 			}
+			foreach (MonoBehaviour b in Scripts()) b.Call("OnDestroy");
 			Scene.Clear();
 			Coroutines.Clear();
 			Invokes.Clear();
@@ -174,7 +176,7 @@ namespace UnityEngine
 
 	public enum ScreenOrientation { LandscapeLeft, LandscapeRight, Landscape = LandscapeLeft }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public enum KeyCode { Escape }
 
@@ -221,7 +223,8 @@ namespace UnityEngine
 	{
 		public static Touch[] touches { get { return (Touch[])Runtime.Touches.Clone(); } }
 		public static int touchCount { get { return Runtime.Touches.Length; } }
-		public static Vector3 mousePosition { get { return Runtime.mousePosition; } }
+		/// <summary>On the phone the first touch stands for the mouse.</summary>
+		public static Vector3 mousePosition { get { return Runtime.Touches.Length > 0 ? (Vector3)Runtime.Touches[0].position : Runtime.mousePosition; } }
 
 		public static bool GetKeyDown(KeyCode key) { return Runtime.KeysDown.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Runtime.mouseDown; }
@@ -279,6 +282,9 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return answer.IsCompleted; } }
+
+		/// <summary>Null while loading or after an answer; the failure's message otherwise.</summary>
+		public string error { get { return answer.IsFaulted ? answer.Exception.InnerException.Message : answer.IsCanceled ? "timed out" : null; } }
 
 		/// <summary>The answer as a placeholder texture named after the URL.</summary>
 		public Texture2D texture { get { return new Texture2D(1, 1) { name = url }; } }
