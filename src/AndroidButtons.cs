@@ -111,7 +111,7 @@ public class AndroidButtons : MonoBehaviour {
 				MovementCenter.transform.position = MovementBackground.transform.position + (Vector3)(axisinfo.normalized * distance);
 				// Dividing by the radius gives an axis length from 0 to 1. For example, scale 0.2
 				// with offset 0.05 gives 0.5.
-				axisinfo = (Vector2)((Vector3)(axisinfo.normalized * distance) * 2f / MovementBackground.transform.localScale.x);
+				axisinfo = axisinfo.normalized * distance * 2f / MovementBackground.transform.localScale.x;
 				// The small z offset keeps the knob drawn in front of the background.
 				MovementCenter.transform.Translate(0, 0, +0.1f);
 				

@@ -1,7 +1,6 @@
 using UnityEngine;
-using System.Xml.Serialization;
 
-public class Helpful : object {
+public class Helpful {
     /// <summary>
     /// Finds the player by GameObject name and throws a UnityException if none is named "User".
     /// Every call scans all Player objects.

@@ -20,7 +20,7 @@ public class LeaderBoardCalc : MonoBehaviour {
 	 	}
 	 	
 	 	//if playing
-	 	if(Application.loadedLevelName.ToString().Contains("playgame")){
+	 	if(Application.loadedLevelName.Contains("playgame")){
 		 	// This only runs in scenes whose name contains "playgame". With the defaults, the
 		 	// first call comes after 60 seconds and then every 120 seconds.
 		 	InvokeRepeating("updateScore", invokeRepeatingTime, invokeRepeatingRepeatRate);

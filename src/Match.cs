@@ -21,7 +21,7 @@ public class Match : MonoBehaviour
 
 		// GameParameters indices select the player prefab. The name "User" is needed because the
 		// camera and Helpful look players up by name.
-		GameObject user = (GameObject)Instantiate(playerPrefabs[(int)GameParameters.userIndex]);
+		GameObject user = (GameObject)Instantiate(playerPrefabs[GameParameters.userIndex]);
 		user.name = "User";
 		Player p = Helpful.FindUser();
 		p.playerType = PlayerType.User;
@@ -32,7 +32,7 @@ public class Match : MonoBehaviour
 		p.CanHitHeight *= 1.5f;
 		p.CanHitXZDistance *= 1.25f;
 
-		GameObject opponent = (GameObject)Instantiate(playerPrefabs[(int)GameParameters.opponentIndex]);
+		GameObject opponent = (GameObject)Instantiate(playerPrefabs[GameParameters.opponentIndex]);
 		opponent.name = "Opponent";
 		p = Helpful.FindOpponent();
 		p.playerType = PlayerType.Opponent;

@@ -105,7 +105,7 @@ public class PELMERIABanner : MonoBehaviour {
 	 * It needs one param = timeBetweenWaves
 	 **/
 	public void StartCountDown(int timeBetweenWaves) {
-		timeLeft = System.Convert.ToDouble(timeBetweenWaves);
+		timeLeft = timeBetweenWaves;
 		showCountDownTimer = true;
 	}
 	

@@ -504,13 +504,12 @@ public class Player : MonoBehaviour
 
     private Vector3 GetFieldPosition(Vector3 position, PlayerType type)
     {
-        var fieldPosition = new Vector3(position.x, position.y, position.z);
         if (type == PlayerType.Opponent)
         {
-            fieldPosition.x = -fieldPosition.x;
-            fieldPosition.z = -fieldPosition.z;
+            position.x = -position.x;
+            position.z = -position.z;
         }
-        return fieldPosition;
+        return position;
     }
 
 	private void ReverseTransform()
