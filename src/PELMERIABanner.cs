@@ -102,10 +102,10 @@ public class PELMERIABanner : MonoBehaviour {
 	
 	/**
 	 * StartCountDown method is used to start the countdown
-	 * It needs one param = timeBetweenWaves
+	 * It needs one param = seconds
 	 **/
-	public void StartCountDown(int timeBetweenWaves) {
-		timeLeft = timeBetweenWaves;
+	public void StartCountDown(int seconds) {
+		timeLeft = seconds;
 		showCountDownTimer = true;
 	}
 	
