@@ -102,9 +102,9 @@ public class Ball : MonoBehaviour
 		// Level -1 is the serve. The speed scales with how deep the target is, e.g. with a 20..25
 		// range a target at |z| = 11.9 gets 25 and one at z = 0 gets 20.
 		if (speedLevel == -1)
-			absZSpeed = InningsSpeedMin + Mathf.Abs(toPosition.z) / 11.9f * (InningsSpeedMax - InningsSpeedMin);
+			absZSpeed = InningsSpeedMin + Mathf.Abs(toPosition.z) / TennisCourt.baseline * (InningsSpeedMax - InningsSpeedMin);
 		else
-			absZSpeed = SpeedLevel[speedLevel, 0] + Mathf.Abs(toPosition.z) / 11.9f * (SpeedLevel[speedLevel, 1] - SpeedLevel[speedLevel, 0]);
+			absZSpeed = SpeedLevel[speedLevel, 0] + Mathf.Abs(toPosition.z) / TennisCourt.baseline * (SpeedLevel[speedLevel, 1] - SpeedLevel[speedLevel, 0]);
 
 		transform.position = fromPosition;
 		rigidbody.angularVelocity = Vector3.zero;
@@ -160,7 +160,7 @@ public class Ball : MonoBehaviour
 
 			if (Helpful.RandFrom(2))
 			{
-				if (User.transform.position.z > -6.4f)
+				if (User.transform.position.z > -TennisCourt.serviceline)
 				{
 					speedLevel = 0;
 					rect.height = 0.2f;
@@ -168,9 +168,9 @@ public class Ball : MonoBehaviour
 			}
 			else
 			{
-				if (Opponent.transform.position.z < 6.4f)
+				if (Opponent.transform.position.z < TennisCourt.serviceline)
 				{
-					if (User.transform.position.z > -6.4f)
+					if (User.transform.position.z > -TennisCourt.serviceline)
 					{
 						if (Helpful.RandFrom(2))
 						{

@@ -459,12 +459,12 @@ public class Player : MonoBehaviour
 			playerType == PlayerType.Opponent && RightInnings)
 		{
 			if (position.x > 0) position.x = 0;
-			if (position.x < -4.115f) position.x = -4.115f;
+			if (position.x < -TennisCourt.singlesideline) position.x = -TennisCourt.singlesideline;
 		}
 		else
 		{
 			if (position.x < 0) position.x = 0;
-			if (position.x > 4.115f) position.x = 4.115f;
+			if (position.x > TennisCourt.singlesideline) position.x = TennisCourt.singlesideline;
 		}
 		transform.position = position;
 	}
